@@ -1,0 +1,17 @@
+using System;
+using System.Windows.Forms;
+
+namespace ArmaAddonLogChecker {
+	static class Program {
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main() {
+			// Must run before any window is created.
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new MainForm());
+		}
+	}
+}
