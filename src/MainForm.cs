@@ -74,11 +74,9 @@ namespace ArmaAddonLogChecker
 		private void FilterResults(string Filter)
 		{
 			try {
-				// Sort is reapplied before the table check so a view with no table still gets a
-				// sort order.
-				Results.Sort = " Cnt DESC";
 				if (Results.Table == null)
 					return;
+				Results.Sort = " Cnt DESC";
 
 				if (Filter.Trim() != "") {
 					string Newfilter = SplitFilterString(Filter);
