@@ -37,8 +37,9 @@ namespace ArmaAddonLogChecker
 			Table.Columns.Add(colCount);
 			Table.Columns.Add(colLineNr);
 
+			System.IO.StreamReader MyFile = null;
 			try {
-				System.IO.StreamReader MyFile = System.IO.File.OpenText(FileName);
+				MyFile = System.IO.File.OpenText(FileName);
 				string line = null;
 				// Counts every physical line, skipped ones included, so numbers match the file as
 				// it is opened.
@@ -55,6 +56,8 @@ namespace ArmaAddonLogChecker
 				return Table;
 
 			} catch (Exception ex) {
+				if (MyFile != null)
+					MyFile.Close();
 				DorvevanErrorClass.Print(ex, Properties.Settings.Default.LogFile);
 				return Table;
 			}
