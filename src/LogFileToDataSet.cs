@@ -16,7 +16,7 @@ namespace ArmaAddonLogChecker
 		/// Returns a table of distinct lines with their count and last line number. When reading
 		/// fails, the error is logged and the rows gathered so far are returned.
 		/// </summary>
-		public DataTable ReadTextToArrayList()
+		public DataTable ReadTextToDataTable()
 		{
 			DataTable Table = new System.Data.DataTable();
 			DataColumn ColSel = new DataColumn();

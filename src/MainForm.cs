@@ -61,7 +61,7 @@ namespace ArmaAddonLogChecker
 		{
 			try {
 				LogFileToDataSet ReadFiles = new LogFileToDataSet(this.txtArmaRPT.Text);
-				Results = new DataView(ReadFiles.ReadTextToArrayList());
+				Results = new DataView(ReadFiles.ReadTextToDataTable());
 				dgvResults.DataSource = Results;
 				// Sort is set after binding, so the grid shows the most frequent lines first.
 				Results.Sort = " Cnt DESC";
