@@ -72,12 +72,11 @@ namespace ArmaAddonLogChecker
 		{
 			bool Found = false;
 			DataRow Row;
-			foreach (DataRow tempLoopVar_Row in Table.Rows) {
-				Row = tempLoopVar_Row;
-				if ((string)Row["Line"] == Text) {
-					Row["Sel"] = false;
-					Row["Cnt"] = (Int32)Row["Cnt"] + 1;
-					Row["LineNumber"] = LineNumber;
+			foreach (DataRow ExistingRow in Table.Rows) {
+				if ((string)ExistingRow["Line"] == Text) {
+					ExistingRow["Sel"] = false;
+					ExistingRow["Cnt"] = (Int32)ExistingRow["Cnt"] + 1;
+					ExistingRow["LineNumber"] = LineNumber;
 					Found = true;
 					break;
 				}
