@@ -16,15 +16,14 @@ namespace ArmaAddonLogChecker
 		public void SearchInDir(string sDir, string searchstring)
 		{
 			try {
-				string[] files = Directory.GetDirectories(sDir);
-				foreach (string file in files) {
-					var path = file;
-					DirectoryInfo d = new DirectoryInfo(path);
-					FileInfo[] files1 = d.GetFiles(searchstring);
-					foreach (FileInfo file1 in files1) {
-						this.FileList.Add(file1.FullName);
+				string[] directories = Directory.GetDirectories(sDir);
+				foreach (string directory in directories) {
+					DirectoryInfo d = new DirectoryInfo(directory);
+					FileInfo[] files = d.GetFiles(searchstring);
+					foreach (FileInfo file in files) {
+						this.FileList.Add(file.FullName);
 					}
-					SearchInDir(path, searchstring);
+					SearchInDir(directory, searchstring);
 				}
 			} catch (Exception ex) {
 				ex.Message.ToString();
