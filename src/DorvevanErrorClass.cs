@@ -16,7 +16,7 @@ namespace ArmaAddonLogChecker
 
 				// Get the top stack frame
 				StackFrame oStackFrame = oStackTrace.GetFrame(0);
-				string Message = ex.Message.ToString();
+				string Message = ex.Message;
 				// The message box is shown before the log is written, so logging does not start
 				// until the user closes it.
 				System.Windows.Forms.MessageBox.Show(Message, "Error!", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
@@ -26,7 +26,7 @@ namespace ArmaAddonLogChecker
 				LogError(Message, MyFile);
 				Message = null;
 			} catch (Exception ex2) {
-				System.Windows.Forms.MessageBox.Show(ex2.Message.ToString());
+				System.Windows.Forms.MessageBox.Show(ex2.Message);
 			}
 
 		}
@@ -67,7 +67,7 @@ namespace ArmaAddonLogChecker
 				oldLog = null;
 				MyFile = null;
 			} catch (Exception logEx) {
-				System.Windows.Forms.MessageBox.Show(logEx.Message.ToString() + " in ErrorClass.");
+				System.Windows.Forms.MessageBox.Show(logEx.Message + " in ErrorClass.");
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace ArmaAddonLogChecker
 				logmessage = null;
 				MyFile = null;
 			} catch (Exception logEx) {
-				System.Windows.Forms.MessageBox.Show(logEx.Message.ToString() + " in ErrorClass.");
+				System.Windows.Forms.MessageBox.Show(logEx.Message + " in ErrorClass.");
 			}
 		}
 
@@ -124,7 +124,7 @@ namespace ArmaAddonLogChecker
 				logmessage = null;
 				MyFile = null;
 			} catch (Exception logEx) {
-				System.Windows.Forms.MessageBox.Show(logEx.Message.ToString() + " in ErrorClass.");
+				System.Windows.Forms.MessageBox.Show(logEx.Message + " in ErrorClass.");
 			}
 		}
 
@@ -139,7 +139,7 @@ namespace ArmaAddonLogChecker
 					System.IO.Directory.CreateDirectory(Directory);
 				}
 			} catch (Exception logEx) {
-				System.Windows.Forms.MessageBox.Show(logEx.Message.ToString() + " in ErrorClass.");
+				System.Windows.Forms.MessageBox.Show(logEx.Message + " in ErrorClass.");
 			}
 		}
 	}
